@@ -1,0 +1,3 @@
+using System;
+
+Host.Run(Console.In, Console.Out);
