@@ -20,8 +20,8 @@ public class BarHealthScript : MonoBehaviour
 	{
 		if(screenHeight != Screen.height || screenWidth != Screen.width)
 		{
-			// This is integer division: a 1600-wide screen gives a scale of (2, 1).
-			transform.localScale = new Vector3(Screen.width/800,Screen.width/1200,1);
+			// Float division: a 1600-wide screen gives a scale of (2, 1.33).
+			transform.localScale = new Vector3(Screen.width/800f,Screen.width/1200f,1);
 			screenHeight = Screen.height;
 			screenWidth = Screen.width;
 		}

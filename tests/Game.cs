@@ -31,6 +31,7 @@ static class Game
 			Engine.Frame(1 / 60f);
 	}
 
+	public static GameObject Player => GameObject.Find("Player");
 	public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 	public static GameObject[] Named(string name, string tag = "Untagged") => GameObject.FindGameObjectsWithTag(tag).Where(g => g.name == name).ToArray();
 	public static GameObject Make(GameObject prefab, float x, float y) => (GameObject)Object.Instantiate(prefab, new Vector3(x, y, 0), new Quaternion());

@@ -16,6 +16,7 @@ namespace UnityEngine
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 		public static Vector2 MoveTowards(Vector2 a, Vector2 b, float d) => Vector3.MoveTowards(a, b, d);
 		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
+		public override string ToString() => $"({x}, {y})";
 	}
 
 	public record struct Vector3(float x, float y, float z)
