@@ -16,6 +16,7 @@ public class Spawner : MonoBehaviour
 		timer -= Time.deltaTime;
 		if(timer <= 0)
 		{
+			timer = t;
 			// The gap starts at 3 s and shrinks by 0.1 s per zombie. At 1 s spawning stops, and it
 			// waits for the field to clear.
 			if(t <= 1)
@@ -33,7 +34,6 @@ public class Spawner : MonoBehaviour
 				Instantiate(zombie,spawnPoints[Random.Range(0,spawnPoints.Length)].position,transform.rotation);
 				t -= 0.1f;
 			}
-			timer = t;
 		}
 	}
 }

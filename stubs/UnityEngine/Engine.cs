@@ -18,6 +18,7 @@ namespace UnityEngine
 		static Action<int> builder;
 		static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 		static HashSet<string> reported = new HashSet<string>();
+		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
 		/// <summary>Starts afresh on level n, built by the host's builder, which also builds each level loaded later.</summary>
 		public static void Start(int n, Action<int> levelBuilder)
@@ -73,7 +74,7 @@ namespace UnityEngine
 			{
 				foreach (MonoBehaviour m in scripts.Where(m => m.gameObject.activeInHierarchy))
 					Call(m, "FixedUpdate");
-				Physics(objs.Where(g => g.activeInHierarchy && level.Contains(g)).ToArray());
+				Physics(objs.Where(g => g.activeInHierarchy).ToArray());
 			}
 			foreach (var d in doomed.Where(d => d.at <= clock).ToArray())
 			{
@@ -119,7 +120,8 @@ namespace UnityEngine
 
 		static void Call(MonoBehaviour m, string method, object value = null)
 		{
-			MethodInfo f = m.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if(!methods.TryGetValue((m.GetType(), method), out MethodInfo f))
+				methods[(m.GetType(), method)] = f = m.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			try
 			{
 				f?.Invoke(m, f.GetParameters().Length == 0 ? null : new[] { value });
