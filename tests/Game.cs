@@ -9,7 +9,8 @@ static class Game
 {
 	public static GameObject Dirt, Zombie;
 
-	/// <summary>Starts the level and presses Pause, which lets time run; the waves stay off unless asked for.</summary>
+	/// <summary>Starts the level and presses Pause, which lets time run. The waves stay off unless asked for; with them,
+	/// the player outlives the bites, and risen zombies leave no trails, which would pile up on the player.</summary>
 	public static void Play(int level, bool waves = false)
 	{
 		Host.Start(level);
@@ -17,10 +18,15 @@ static class Game
 		foreach(string name in new[] { "Spawner", "Freeplay" })
 			if(GameObject.Find(name) is GameObject w)
 			{
-				Dirt = (w.GetComponent<Spawner>()?.zombie ?? w.GetComponent<Freeplay>().zombie);
+				Dirt = w.GetComponent<Spawner>()?.zombie ?? w.GetComponent<Freeplay>().zombie;
 				w.SetActive(waves);
 			}
 		Zombie = Dirt?.GetComponent<DirtEffect>().zombie;
+		if(waves)
+		{
+			Player.GetComponent<PlayerHealth>().curHealth = 100000;
+			Dirt.GetComponent<DirtEffect>().bools = new[] { false };
+		}
 		Input.Press("Pause");
 		Frames();
 	}

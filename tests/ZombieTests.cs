@@ -98,8 +98,6 @@ public class ZombieTests
 	public void WaveComesAtShrinkingGapsThenLoadsTheCutsceneOnceClear()
 	{
 		Game.Play(0, true);
-		Game.Player.GetComponent<PlayerHealth>().curHealth = 100000;
-		Game.Dirt.GetComponent<DirtEffect>().bools = new[] { false };
 		var risen = new List<int>();
 		for(int frame = 0, count = 0; frame < 60 * 50; frame++, Game.Frames())
 		{
