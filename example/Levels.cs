@@ -91,6 +91,18 @@ public static class Levels
 		return corpse.AsPrefab();
 	}
 
+	/// <summary>An enemy's health, its corpse, collider and animator.</summary>
+	static void Enemy(GameObject g, int health, float radius)
+	{
+		EnemyHealth h = g.AddComponent<EnemyHealth>();
+		h.maxHealth = h.curHealth = health;
+		h.dead = Corpse(g.name + "Corpse");
+		h.damageTaken = Clips(2);
+		h.death = Clips(2);
+		Collider(g, radius);
+		g.AddComponent<Animator>();
+	}
+
 	/// <summary>The player is on layer 2, Ignore Raycast, so its own collider does not stop its sword.</summary>
 	static void Player()
 	{
@@ -129,13 +141,7 @@ public static class Levels
 		ai.speed = 0.5f;
 		ai.attack = Clips(2);
 		ai.trail = trail.AsPrefab();
-		EnemyHealth health = z.AddComponent<EnemyHealth>();
-		health.maxHealth = health.curHealth = 100;
-		health.dead = Corpse("ZombieCorpse");
-		health.damageTaken = Clips(2);
-		health.death = Clips(2);
-		Collider(z, 0.15f);
-		z.AddComponent<Animator>();
+		Enemy(z, 100, 0.15f);
 		return z.AsPrefab();
 	}
 
@@ -155,13 +161,7 @@ public static class Levels
 		ai.waypoints = Points("Waypoint", 2, 1, -2, 1, -2, -1, 2, -1).Select(t => t.gameObject).ToArray();
 		ai.spawnPoints = Points("RaisePoint", -1, 1.5f, 1, 1.5f);
 		ai.fpos = Make("FirePoint", 0, -0.45f, boss).transform;
-		EnemyHealth health = boss.AddComponent<EnemyHealth>();
-		health.maxHealth = health.curHealth = 500;
-		health.dead = Corpse("NecromancerCorpse");
-		health.damageTaken = Clips(2);
-		health.death = Clips(1);
-		Collider(boss, 0.3f);
-		boss.AddComponent<Animator>();
+		Enemy(boss, 500, 0.3f);
 		boss.AddComponent<AudioSource>();
 		return boss;
 	}
