@@ -48,7 +48,7 @@ namespace UnityEngine
 		internal static void Remove(GameObject obj)
 		{
 			level.Remove(obj);
-			foreach (Transform child in obj.transform.children)
+			foreach(Transform child in obj.transform.children)
 				Remove(child.gameObject);
 		}
 
@@ -60,49 +60,49 @@ namespace UnityEngine
 			frames++;
 			GameObject[] objs = Active().ToArray();
 			MonoBehaviour[] scripts = objs.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
-			foreach (MonoBehaviour m in scripts.Where(m => !m.started))
+			foreach(MonoBehaviour m in scripts.Where(m => !m.started))
 			{
 				m.started = true;
 				Call(m, "Start");
 			}
-			foreach (MonoBehaviour m in scripts.Where(m => m.gameObject.activeInHierarchy))
+			foreach(MonoBehaviour m in scripts.Where(m => m.gameObject.activeInHierarchy))
 				Call(m, "Update");
-			foreach (MonoBehaviour m in scripts)
-				foreach (Routine r in m.routines.Where(r => r.frame < frames && clock >= r.until).ToArray())
+			foreach(MonoBehaviour m in scripts)
+				foreach(Routine r in m.routines.Where(r => r.frame < frames && clock >= r.until).ToArray())
 					Resume(m, r);
-			if (Time.deltaTime > 0)
+			if(Time.deltaTime > 0)
 			{
-				foreach (MonoBehaviour m in scripts.Where(m => m.gameObject.activeInHierarchy))
+				foreach(MonoBehaviour m in scripts.Where(m => m.gameObject.activeInHierarchy))
 					Call(m, "FixedUpdate");
 				Physics(objs.Where(g => g.activeInHierarchy).ToArray());
 			}
-			foreach (var d in doomed.Where(d => d.at <= clock).ToArray())
+			foreach(var d in doomed.Where(d => d.at <= clock).ToArray())
 			{
 				doomed.Remove(d);
 				Remove(d.obj);
 			}
 			Input.pressed.Clear();
-			if (nextLevel >= 0)
+			if(nextLevel >= 0)
 				Load(nextLevel);
 		}
 
 		/// <summary>Bodies move by their velocity; circles that start to overlap, or triggers that stay so, are told.</summary>
 		static void Physics(GameObject[] objs)
 		{
-			foreach (Rigidbody2D body in objs.Select(g => g.rigidbody2D).Where(b => b != null))
+			foreach(Rigidbody2D body in objs.Select(g => g.rigidbody2D).Where(b => b != null))
 				body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
 			Collider2D[] cs = objs.Select(g => g.GetComponent<Collider2D>()).Where(c => c != null).ToArray();
 			var now = new HashSet<(Collider2D, Collider2D)>();
-			for (int i = 0; i < cs.Length; i++)
-				for (int j = i + 1; j < cs.Length; j++)
+			for(int i = 0; i < cs.Length; i++)
+				for(int j = i + 1; j < cs.Length; j++)
 				{
 					Collider2D a = cs[i], b = cs[j];
-					if (Vector2.Distance(a.transform.position, b.transform.position) >= a.radius + b.radius)
+					if(Vector2.Distance(a.transform.position, b.transform.position) >= a.radius + b.radius)
 						continue;
 					now.Add((a, b));
 					bool trigger = a.isTrigger || b.isTrigger;
 					string message = !contacts.Contains((a, b)) ? (trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D") : trigger ? "OnTriggerStay2D" : null;
-					if (message == null)
+					if(message == null)
 						continue;
 					Send(a.gameObject, message, b);
 					Send(b.gameObject, message, a);
@@ -114,7 +114,7 @@ namespace UnityEngine
 
 		internal static void Send(GameObject obj, string method, object value)
 		{
-			foreach (MonoBehaviour m in obj.components.OfType<MonoBehaviour>().ToArray())
+			foreach(MonoBehaviour m in obj.components.OfType<MonoBehaviour>().ToArray())
 				Call(m, method, value);
 		}
 
@@ -126,7 +126,7 @@ namespace UnityEngine
 			{
 				f?.Invoke(m, f.GetParameters().Length == 0 ? null : new[] { value });
 			}
-			catch (TargetInvocationException e)
+			catch(TargetInvocationException e)
 			{
 				Report(m, e.InnerException);
 			}
@@ -136,13 +136,13 @@ namespace UnityEngine
 		{
 			try
 			{
-				if (!r.steps.MoveNext())
+				if(!r.steps.MoveNext())
 				{
 					m.routines.Remove(r);
 					return;
 				}
 			}
-			catch (Exception e)
+			catch(Exception e)
 			{
 				m.routines.Remove(r);
 				Report(m, e);
@@ -155,7 +155,7 @@ namespace UnityEngine
 		/// <summary>A script that throws is reported once per script and message; the frame goes on.</summary>
 		static void Report(MonoBehaviour m, Exception e)
 		{
-			if (reported.Add(m.GetType().Name + e.Message))
+			if(reported.Add(m.GetType().Name + e.Message))
 				Debug.Log(m.GetType().Name + ": " + e.GetType().Name + ": " + e.Message);
 		}
 	}
@@ -220,12 +220,12 @@ namespace UnityEngine
 			Vector2 d = direction.normalized;
 			var hit = new RaycastHit2D();
 			float best = float.MaxValue;
-			foreach (Collider2D c in Engine.Colliders().Where(c => c.gameObject.layer != 2))
+			foreach(Collider2D c in Engine.Colliders().Where(c => c.gameObject.layer != 2))
 			{
 				Vector2 m = origin - (Vector2)c.transform.position;
 				float b = m.x * d.x + m.y * d.y, k = m.x * m.x + m.y * m.y - c.radius * c.radius, disc = b * b - k;
 				float t = k <= 0 ? 0 : disc < 0 ? -1 : -b - MathF.Sqrt(disc);
-				if (t >= 0 && t <= distance && t < best)
+				if(t >= 0 && t <= distance && t < best)
 				{
 					best = t;
 					hit.collider = c;

@@ -15,10 +15,10 @@ namespace UnityEngine
 			GameObject copy = Copy((GameObject)original, map);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			foreach (Component c in map.Values.OfType<MonoBehaviour>())
-				for (System.Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-					foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
-						if (f.GetValue(c) is object v && map.TryGetValue(v, out object mine))
+			foreach(Component c in map.Values.OfType<MonoBehaviour>())
+				for(System.Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+					foreach(var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+						if(f.GetValue(c) is object v && map.TryGetValue(v, out object mine))
 							f.SetValue(c, mine);
 			return copy;
 		}
@@ -31,9 +31,9 @@ namespace UnityEngine
 			g.transform.localPosition = o.transform.localPosition;
 			g.transform.localScale = o.transform.localScale;
 			g.transform.eulerAngles = o.transform.eulerAngles;
-			foreach (Component c in o.components.Skip(1))
+			foreach(Component c in o.components.Skip(1))
 				map[c] = g.Add(c.Clone());
-			foreach (Transform child in o.transform.children)
+			foreach(Transform child in o.transform.children)
 				Copy(child.gameObject, map).transform.parent = g.transform;
 			return g;
 		}
