@@ -23,7 +23,7 @@ public static class Levels
 		{
 			GameObject entry = Make(entries[i], 0, 150 - 100 * i, menu);
 			entry.AddComponent<MenuMainButtonHover>();
-			entry.AddComponent<Collider2D>().radius = 40;
+			Collider(entry, 40);
 		}
 		Player();
 		for(int i = 1; i <= 10; i++)
@@ -76,12 +76,11 @@ public static class Levels
 		return g.AddComponent<T>();
 	}
 
-	static Collider2D Collider(GameObject g, float radius, bool trigger = false)
+	static void Collider(GameObject g, float radius, bool trigger = false)
 	{
 		Collider2D c = g.AddComponent<Collider2D>();
 		c.radius = radius;
 		c.isTrigger = trigger;
-		return c;
 	}
 
 	static GameObject Corpse(string name)

@@ -91,7 +91,7 @@ namespace UnityEngine
 		{
 			foreach(Rigidbody2D body in objs.Select(g => g.rigidbody2D).Where(b => b != null))
 				body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
-			Collider2D[] cs = objs.Select(g => g.GetComponent<Collider2D>()).Where(c => c != null).ToArray();
+			Collider2D[] cs = Colliders(objs).ToArray();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for(int i = 0; i < cs.Length; i++)
 				for(int j = i + 1; j < cs.Length; j++)
@@ -110,7 +110,7 @@ namespace UnityEngine
 			contacts = now;
 		}
 
-		internal static IEnumerable<Collider2D> Colliders() => Active().Select(g => g.GetComponent<Collider2D>()).Where(c => c != null);
+		internal static IEnumerable<Collider2D> Colliders(IEnumerable<GameObject> objs) => objs.Select(g => g.GetComponent<Collider2D>()).Where(c => c != null);
 
 		internal static void Send(GameObject obj, string method, object value)
 		{
@@ -220,7 +220,7 @@ namespace UnityEngine
 			Vector2 d = direction.normalized;
 			var hit = new RaycastHit2D();
 			float best = float.MaxValue;
-			foreach(Collider2D c in Engine.Colliders().Where(c => c.gameObject.layer != 2))
+			foreach(Collider2D c in Engine.Colliders(Engine.Active()).Where(c => c.gameObject.layer != 2))
 			{
 				Vector2 m = origin - (Vector2)c.transform.position;
 				float b = m.x * d.x + m.y * d.y, k = m.x * m.x + m.y * m.y - c.radius * c.radius, disc = b * b - k;

@@ -2,6 +2,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -17,7 +18,7 @@ namespace UnityEngine
 			copy.transform.rotation = rotation;
 			foreach(Component c in map.Values.OfType<MonoBehaviour>())
 				for(System.Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-					foreach(var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+					foreach(var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if(f.GetValue(c) is object v && map.TryGetValue(v, out object mine))
 							f.SetValue(c, mine);
 			return copy;
