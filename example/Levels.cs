@@ -102,13 +102,14 @@ public static class Levels
 		g.AddComponent<Animator>();
 	}
 
-	/// <summary>The player is on layer 2, Ignore Raycast, so its own collider does not stop its sword.</summary>
+	/// <summary>The player is on a layer of its own, 8, which its sword's mask leaves out.</summary>
 	static void Player()
 	{
 		GameObject p = Make("Player", tag: "Player");
-		p.layer = 2;
+		p.layer = 8;
 		Player1 p1 = Sprite<Player1>(p);
 		p1.speed = 2;
+		p1.mask = new LayerMask { value = ~(1 << 8) };
 		p1.step = Clips(2);
 		PlayerAttack attack = p.AddComponent<PlayerAttack>();
 		attack.attackRange = 0.45f;

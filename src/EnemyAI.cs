@@ -22,15 +22,23 @@ public class EnemyAI : MonoBehaviour
 	private void Start ()
 	{
 		GameObject p = GameObject.FindGameObjectWithTag("Player");
-		ph = p.GetComponent<PlayerHealth>();
+		if(p != null)
+		{
+			ph = p.GetComponent<PlayerHealth>();
+			audioSource = p.GetComponent<AudioSource>();
+		}
 		sr = GetComponent<SpriteRenderer>();
-		audioSource = p.GetComponent<AudioSource>();
 		anim = GetComponent<Animator>();
 	}
 
 	private void Update ()
 	{
 		GameObject p = GameObject.FindGameObjectWithTag("Player");
+		// With the player gone, the zombie stands still.
+		if(p == null)
+		{
+			return;
+		}
 		Vector2 heading = transform.position - p.transform.position;
 		angle = Mathf.Atan2(heading.y,heading.x);
 		anim.SetFloat("Angle",angle);
@@ -55,7 +63,8 @@ public class EnemyAI : MonoBehaviour
 			}
 			timer = 1.5f;
 		}
-		else if(timer > 0.73f && timer < 0.77f)
+		// One more trail halfway, in the frame that passes 0.75 s.
+		else if(timer <= 0.75f && timer + Time.deltaTime > 0.75f)
 		{
 			if(hasTrail)
 			{

@@ -9,8 +9,11 @@ public class Fireball : MonoBehaviour
 	private void Start ()
 	{
 		GameObject p = GameObject.FindGameObjectWithTag("Player");
-		ph = p.GetComponent<PlayerHealth>();
-		audioSource = p.GetComponent<AudioSource>();
+		if(p != null)
+		{
+			ph = p.GetComponent<PlayerHealth>();
+			audioSource = p.GetComponent<AudioSource>();
+		}
 		// Removes itself after 10 s if it touches nothing.
 		Destroy(gameObject,10);
 	}

@@ -31,8 +31,12 @@ public class NecromancerAI : MonoBehaviour
 	private void Update ()
 	{
 		anim.SetBool("Raising",isRaising);
-		Vector2 heading = transform.position - player.transform.position;
-		angle = Mathf.Atan2(heading.y,heading.x);
+		// Once the player is gone, it keeps its last angle and walks on.
+		if(player != null)
+		{
+			Vector2 heading = transform.position - player.transform.position;
+			angle = Mathf.Atan2(heading.y,heading.x);
+		}
 		// Scale x is 2 when the player lies within about 86 degrees to the left, and -2 otherwise.
 		if(angle > -1.5f && angle < 1.5f)
 		{

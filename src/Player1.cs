@@ -30,10 +30,9 @@ public class Player1 : MonoBehaviour
 		sr.sortingOrder = Mathf.CeilToInt( y * -100 );
 		// A lerp with t = 0.8 from zero gives 80% of speed on each axis.
 		rigidbody2D.velocity = new Vector2(Mathf.Lerp(0f,Input.GetAxis("Horizontal") * speed,0.8f),Mathf.Lerp(0f,Input.GetAxis("Vertical") * speed,0.8f));
-		// Ceil maps any positive axis value to 1. Only a full -1 stays -1, and everything else
-		// becomes 0.
-		int v = Mathf.CeilToInt(Input.GetAxis("Vertical"));
-		int h = Mathf.CeilToInt(Input.GetAxis("Horizontal"));
+		// Rounds away from zero: any push maps to 1 or -1, and no push to 0.
+		int v = Input.GetAxis("Vertical") < 0 ? Mathf.FloorToInt(Input.GetAxis("Vertical")) : Mathf.CeilToInt(Input.GetAxis("Vertical"));
+		int h = Input.GetAxis("Horizontal") < 0 ? Mathf.FloorToInt(Input.GetAxis("Horizontal")) : Mathf.CeilToInt(Input.GetAxis("Horizontal"));
 
 		anim.SetInteger("LS H",h);
 		anim.SetInteger("LS V",v);

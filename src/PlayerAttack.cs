@@ -47,8 +47,9 @@ public class PlayerAttack : MonoBehaviour {
 	{
 		// The hit is checked 0.02 s before the cooldown ends, near the end of the swing.
 		yield return new WaitForSeconds(attackTimer - 0.02f);
-		// Reach is 0.45 units along the last facing direction.
-		RaycastHit2D hit = Physics2D.Raycast(transform.position,p1.dir,0.45f);
+		// Reach is 0.45 units along the last facing direction. The mask leaves out the player's own
+		// collider, which the ray starts in.
+		RaycastHit2D hit = Physics2D.Raycast(transform.position,p1.dir,0.45f,p1.mask);
 		if(hit.collider == null)
 		{
 			audioSource.PlayOneShot(swordMiss,1);

@@ -13,8 +13,11 @@ public class TrailScript : MonoBehaviour
 	private void Start ()
 	{
 		GameObject p = GameObject.FindGameObjectWithTag("Player");
-		ph = p.GetComponent<PlayerHealth>();
-		audioSource = p.GetComponent<AudioSource>();
+		if(p != null)
+		{
+			ph = p.GetComponent<PlayerHealth>();
+			audioSource = p.GetComponent<AudioSource>();
+		}
 		sr = GetComponent<SpriteRenderer>();
 		// The trail disappears after 10 s.
 		Destroy(gameObject,10);

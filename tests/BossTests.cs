@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -93,6 +95,25 @@ public class BossTests
 		Game.Frames();
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
 		Assert.Single(Game.Named("NecromancerCorpse"));
+	}
+
+	[Fact]
+	public void AfterThePlayerDiesTheBossWalksOnWhatItMakesStillEndsAndNothingThrows()
+	{
+		TextWriter err = Console.Error, log = new StringWriter();
+		Console.SetError(log);
+		Game.Play(2);
+		NecromancerAI ai = Boss.GetComponent<NecromancerAI>();
+		Game.Player.GetComponent<PlayerHealth>().AdjustHealth(-1000);
+		Game.Frames();
+		GameObject fireball = Game.Make(ai.fireball, 9, 9), trail = Game.Make(ai.zombie.GetComponent<EnemyAI>().trail, 9, -9);
+		Vector3 at = Boss.transform.position;
+		Game.Frames(60 * 11);
+		Console.SetError(err);
+		Assert.NotEqual(at, Boss.transform.position);
+		Assert.DoesNotContain(fireball, Game.Named("Fireball"));
+		Assert.DoesNotContain(trail, Game.Named("Trail"));
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	[Fact]

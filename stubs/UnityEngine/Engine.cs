@@ -29,6 +29,7 @@ namespace UnityEngine
 			Input.pressed.Clear();
 			Screen.SetResolution(800, 600, false);
 			Application.quit = false;
+			reported.Clear();
 			Load(n);
 		}
 
@@ -45,11 +46,13 @@ namespace UnityEngine
 		internal static void LoadAtEndOfFrame(int n) => nextLevel = n;
 		internal static IEnumerable<GameObject> Active() => level.Where(g => g.activeInHierarchy);
 
-		internal static void Remove(GameObject obj)
+		/// <summary>Takes an object and its children out of the level; destroyed, they read as null from then on.</summary>
+		internal static void Remove(GameObject obj, bool destroy = false)
 		{
 			level.Remove(obj);
-			foreach(Transform child in obj.transform.children)
-				Remove(child.gameObject);
+			foreach(Transform child in obj.own.children)
+				Remove(child.gameObject, destroy);
+			obj.destroyed = destroy;
 		}
 
 		/// <summary>Runs one frame of the given seconds; what is made during it starts in the next one.</summary>
@@ -79,7 +82,8 @@ namespace UnityEngine
 			foreach(var d in doomed.Where(d => d.at <= clock).ToArray())
 			{
 				doomed.Remove(d);
-				Remove(d.obj);
+				if(d.obj != null)
+					Remove(d.obj, true);
 			}
 			Input.pressed.Clear();
 			if(nextLevel >= 0)
@@ -152,7 +156,7 @@ namespace UnityEngine
 			r.until = clock + (r.steps.Current is WaitForSeconds w ? w.seconds : 0);
 		}
 
-		/// <summary>A script that throws is reported once per script and message; the frame goes on.</summary>
+		/// <summary>A script that throws is reported once per script and message after each start; the frame goes on.</summary>
 		static void Report(MonoBehaviour m, Exception e)
 		{
 			if(reported.Add(m.GetType().Name + e.Message))
@@ -214,13 +218,13 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		/// <summary>The nearest collider that the segment meets, one the origin lies in included; layer 2 is ignored.</summary>
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
+		/// <summary>The nearest collider that the segment meets, one the origin lies in included; layers outside the mask are passed over.</summary>
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			Vector2 d = direction.normalized;
 			var hit = new RaycastHit2D();
 			float best = float.MaxValue;
-			foreach(Collider2D c in Engine.Colliders(Engine.Active()).Where(c => c.gameObject.layer != 2))
+			foreach(Collider2D c in Engine.Colliders(Engine.Active()).Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
 			{
 				Vector2 m = origin - (Vector2)c.transform.position;
 				float b = m.x * d.x + m.y * d.y, k = m.x * m.x + m.y * m.y - c.radius * c.radius, disc = b * b - k;

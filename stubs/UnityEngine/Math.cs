@@ -47,6 +47,7 @@ namespace UnityEngine
 	{
 		public static float Atan2(float y, float x) => MathF.Atan2(y, x);
 		public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
+		public static int FloorToInt(float f) => (int)MathF.Floor(f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
 	}
 

@@ -8,6 +8,14 @@ namespace UnityEngine
 {
 	public class Object
 	{
+		internal bool destroyed;
+
+		/// <summary>A destroyed object equals null, as in the engine.</summary>
+		public static bool operator ==(Object a, Object b) => a is null || a.destroyed ? b is null || b.destroyed : ReferenceEquals(a, b);
+		public static bool operator !=(Object a, Object b) => !(a == b);
+		public override bool Equals(object o) => base.Equals(o);
+		public override int GetHashCode() => base.GetHashCode();
+
 		/// <summary>Puts a copy of a GameObject into the level: its components with their field values,
 		/// and its children; the copy's references to the original's own parts point at the copy's.</summary>
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -47,20 +55,21 @@ namespace UnityEngine
 	{
 		public string name;
 		public string tag = "Untagged";
-		/// <summary>Layer 2 is Ignore Raycast, as in the engine.</summary>
 		public int layer;
 		public bool activeSelf = true;
-		public Transform transform;
+		internal Transform own;
 		internal List<Component> components = new List<Component>();
 
 		/// <summary>A new object enters the current level.</summary>
 		public GameObject(string name)
 		{
 			this.name = name;
-			transform = Add(new Transform());
+			own = Add(new Transform());
 			Engine.level.Add(this);
 		}
 
+		/// <summary>Throws once the object is destroyed, as the engine does.</summary>
+		public Transform transform => destroyed ? throw new System.InvalidOperationException(name + " has been destroyed") : own;
 		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public Rigidbody2D rigidbody2D => GetComponent<Rigidbody2D>();
 		public void SetActive(bool value) => activeSelf = value;
@@ -199,7 +208,11 @@ namespace UnityEngine
 
 	public class Sprite : Object { }
 	public class AudioClip : Object { }
-	public struct LayerMask { }
+	public struct LayerMask
+	{
+		public int value;
+		public static implicit operator int(LayerMask m) => m.value;
+	}
 
 	/// <summary>Keeps the parameters set, for reading back.</summary>
 	public class Animator : Component
