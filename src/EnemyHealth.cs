@@ -28,7 +28,7 @@ public class EnemyHealth : MonoBehaviour {
 			// The Necromancer's death removes every object tagged Enemy.
 			if( transform.name == "Necromancer" ){
 				print ("DEAD");
-				GameObject d = Instantiate( dead, new Vector3( transform.position.x, transform.position.y - 0.25f, transform.position.z), transform.rotation) as GameObject;
+				Instantiate( dead, new Vector3( transform.position.x, transform.position.y - 0.25f, transform.position.z), transform.rotation);
 				GameObject[] zombies = GameObject.FindGameObjectsWithTag("Enemy");
 				foreach(GameObject c in zombies){
 
